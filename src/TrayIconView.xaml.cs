@@ -1,0 +1,6 @@
+namespace MicaForEveryone.UI
+{
+    public sealed partial class TrayIconView
+    {
+    }
+}
